@@ -32,11 +32,13 @@ namespace SierpinskiTriangle
 
             // Drawing goes straight to the window rather than through Paint, so anything covered
             // or resized is not redrawn until Start is pressed again.
-            Graphics g = this.CreateGraphics();
-            g.Clear(Color.White);
+            using (Graphics g = this.CreateGraphics())
+            {
+                g.Clear(Color.White);
 
-            this._working = true;
-            DrawTriangle(g);
+                this._working = true;
+                DrawTriangle(g);
+            }
         }
 
         private void DrawTriangle(Graphics g)
@@ -84,9 +86,11 @@ namespace SierpinskiTriangle
 
         private void PlotPoint(Point p, Graphics g)
         {
-            Brush blackBrush = new SolidBrush(Color.Black);
-            //NOTE: Size chosen as 1 so that result renders nicely onto any size of triangle
-            g.FillRectangle(blackBrush, p.X, p.Y, 1, 1);
+            using (Brush blackBrush = new SolidBrush(Color.Black))
+            {
+                //NOTE: Size chosen as 1 so that result renders nicely onto any size of triangle
+                g.FillRectangle(blackBrush, p.X, p.Y, 1, 1);
+            }
         }
 
         private void SetPointLocations(int sideLength)
