@@ -86,11 +86,9 @@ namespace SierpinskiTriangle
 
         private void PlotPoint(Point p, Graphics g)
         {
-            using (Brush blackBrush = new SolidBrush(Color.Black))
-            {
-                //NOTE: Size chosen as 1 so that result renders nicely onto any size of triangle
-                g.FillRectangle(blackBrush, p.X, p.Y, 1, 1);
-            }
+            Brush blackBrush = Brushes.Black;
+            //NOTE: Size chosen as 1 so that result renders nicely onto any size of triangle
+            g.FillRectangle(blackBrush, p.X, p.Y, 1, 1);
         }
 
         private void SetPointLocations(int sideLength)
