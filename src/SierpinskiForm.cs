@@ -86,9 +86,8 @@ namespace SierpinskiTriangle
 
         private void PlotPoint(Point p, Graphics g)
         {
-            Brush blackBrush = Brushes.Black;
             //NOTE: Size chosen as 1 so that result renders nicely onto any size of triangle
-            g.FillRectangle(blackBrush, p.X, p.Y, 1, 1);
+            g.FillRectangle(Brushes.Black, p.X, p.Y, 1, 1);
         }
 
         private void SetPointLocations(int sideLength)
