@@ -27,7 +27,7 @@ namespace SierpinskiTriangle
             this.StartButton = new Button();
             this.SuspendLayout();
             //Standard Required by Windows Designer
-            this.StopButton.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.StopButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.StopButton.Location = new Point(494, 41);
             this.StopButton.Name = "StopButton";
             this.StopButton.Size = new Size(51, 23);
@@ -37,7 +37,7 @@ namespace SierpinskiTriangle
             this.StopButton.Click += new EventHandler(this.StopButton_Click);
 
             //Standard Required by Windows Designer
-            this.StartButton.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.StartButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.StartButton.Location = new Point(494, 12);
             this.StartButton.Name = "StartButton";
             this.StartButton.Size = new Size(51, 23);
